@@ -35,7 +35,7 @@ public partial class Wap_DarenSchool_Default : System.Web.UI.Page
         Response.Write("<postfield name=\"log\" value=\"" + logAttr + "\"/>");
         Response.Write("</go></anchor> --校园达人<br/>");
         string menu = Request.QueryString["menu"];
-        string[] str = log.Split('_');
+        string[] str = log?.Split('_');
         int userid = 0;
         if (str != null && str.Length > 1)
         {
