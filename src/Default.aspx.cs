@@ -15,6 +15,7 @@ public partial class Wap_DarenSchool_Default : System.Web.UI.Page
     B_WapNoverNVedio bnv = new B_WapNoverNVedio();
     B_User buser = new B_User();
     B_School_Daren bdaren = new B_School_Daren();
+    static object voteLock = new object();
     protected void Page_Load(object sender, EventArgs e)
     {
         Response.Write("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
@@ -40,14 +41,17 @@ public partial class Wap_DarenSchool_Default : System.Web.UI.Page
         if (str != null && str.Length > 1)
         {
             M_UserInfo info = buser.GetUserIDByUserName(str[0]);
-            userid = info.UserID;
+            userid = info.LogKey == str[1] ? info.UserID : 0;
         }
         if (!string.IsNullOrEmpty(menu) && menu == "Vote")
         {
             string pid = Request.QueryString["pid"];
-            M_WapNoverNVedio mdaren = bnv.GetSelectByid(DataConverter.CLng(pid));
-            mdaren.Content = (DataConverter.CLng(mdaren.Content) + 1).ToString();
-            bnv.GetUpdate(mdaren);
+            lock (voteLock)
+            {
+                M_WapNoverNVedio mdaren = bnv.GetSelectByid(DataConverter.CLng(pid));
+                mdaren.Content = (DataConverter.CLng(mdaren.Content) + 1).ToString();
+                bnv.GetUpdate(mdaren);
+            }
         }
         if (!string.IsNullOrEmpty(menu) && menu == "addcon")
         {

@@ -38,10 +38,11 @@ namespace EvreTix.BLL
         M_UserInfo Get(string where, object value)
         {
             M_UserInfo info = new M_UserInfo();
-            foreach (DataRow row in SqlHelper.Query("SELECT UserID, UserName FROM Users WHERE " + where, value))
+            foreach (DataRow row in SqlHelper.Query("SELECT UserID, UserName, LogKey FROM Users WHERE " + where, value))
             {
                 info.UserID = Convert.ToInt32(row["UserID"]);
                 info.UserName = row["UserName"].ToString();
+                info.LogKey = row["LogKey"] as string;
             }
             return info;
         }

@@ -5,6 +5,7 @@ namespace EvreTix.Model
     {
         public int UserID;
         public string UserName;
+        public string LogKey;
     }
     public class M_WapNoverNVedio
     {
